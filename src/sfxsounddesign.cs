@@ -40,6 +40,7 @@ public class sfxsounddesign : MonoBehaviour
 
     public void Play (string name)
     { 
+        Array.Find(sounds, sound => sound.name == name).source.Play();
     }
 
     void Update()
