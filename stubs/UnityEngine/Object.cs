@@ -180,8 +180,6 @@ namespace UnityEngine
             set => gameObject.name = value;
         }
 
-        public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-
         public bool CompareTag(string tag) => gameObject.tag == tag;
     }
 
