@@ -16,7 +16,7 @@ public class BlockManager : MonoBehaviour
 
     Vector3 minimumX;
 
-    void Start()
+    void Awake()
     {
         Singleton.Instance.blockManager = this;
     }

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds references to the managers. Each component fills in its own field in Start.
+/// Holds references to the managers. Each component fills in its own field in Start; the block
+/// manager does so in Awake, before the blocks' Start.
 /// </summary>
 public class Singleton : MonoBehaviour
 {

@@ -199,6 +199,21 @@ public class JobTests
         Mouse(broken.childBlocks[0].transform.position);
         Host.Do("down");
         Assert.False(Singleton.Instance.blockManager.isReconstructing);
+
+        // A block already active when the scene loads starts before the block manager.
+        Block first = null;
+        PlayerLoop.AddScene("BlockFirst", () =>
+        {
+            new GameObject("Singleton").AddComponent<Singleton>();
+            first = new GameObject("Block").AddComponent<Block>();
+            first.collider2D = first.gameObject.AddComponent<BoxCollider2D>();
+            first.body = first.gameObject.AddComponent<Rigidbody2D>();
+            first.sprite = first.gameObject.AddComponent<SpriteRenderer>();
+            new GameObject("BlockManager").AddComponent<BlockManager>();
+        });
+        Load("BlockFirst");
+        Wait(0.02f);
+        Assert.Contains(first, Singleton.Instance.blockManager.blocks);
     }
 
     [Fact]
