@@ -85,12 +85,12 @@ public class Gman : MonoBehaviour
     }
 
     /// <summary>
-    /// Clearing initialised here means StopDraggingBlock returns early.
+    /// Ends any drag before clearing initialised, after which StopDraggingBlock returns early.
     /// </summary>
     public void StopMoving()
     {
         Singleton.Instance.soundManager.StopLaserSound();
-        initialised = false;
         StopDraggingBlock();
+        initialised = false;
     }
 }
