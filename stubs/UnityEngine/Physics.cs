@@ -8,8 +8,6 @@ namespace UnityEngine
     /// </summary>
     public abstract class Collider2D : Behaviour
     {
-        public bool isTrigger;
-
         internal abstract Vector2 extents { get; }
 
         internal bool found => enabled && !destroyed && gameObject.activeInHierarchy;
@@ -71,7 +69,7 @@ namespace UnityEngine
             int count = 0;
             foreach (var other in PlayerLoop.Colliders())
             {
-                if (count < results.Length && collider.Overlaps(other) && (contactFilter.useTriggers || !other.isTrigger) && (!contactFilter.useLayerMask || (contactFilter.layerMask & 1 << other.gameObject.layer) != 0))
+                if (count < results.Length && collider.Overlaps(other) && (!contactFilter.useLayerMask || (contactFilter.layerMask & 1 << other.gameObject.layer) != 0))
                 {
                     results[count++] = other;
                 }

@@ -154,12 +154,12 @@ namespace UnityEngine
         internal static IEnumerable<Collider2D> Colliders() => objects.SelectMany(go => go.components.OfType<Collider2D>()).Where(collider => collider.found).ToList();
 
         /// <summary>
-        /// Sends OnCollisionEnter2D to both objects of each pair of solid colliders that begins to
+        /// Sends OnCollisionEnter2D to both objects of each pair of colliders that begins to
         /// overlap.
         /// </summary>
         static void Collide()
         {
-            var solid = Colliders().Where(collider => !collider.isTrigger).ToList();
+            var solid = Colliders().ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int each = 0; each < solid.Count; each++)
             {
