@@ -57,9 +57,9 @@ public class GameManager : MonoBehaviour
         gameStartTime = Time.unscaledTime;
         initialised = true;
         currentGameTime = 0f;
-        ingameUIScreen.gameObject.SetActive(false);
-        gameOverScreen.gameObject.SetActive(false);
-        instructionsScreen.gameObject.SetActive(true);
+        ingameUIScreen.SetActive(false);
+        gameOverScreen.SetActive(false);
+        instructionsScreen.SetActive(true);
 
         // Registers here, in Start, so other scripts' Start methods may run before it is set.
         Singleton.Instance.gameManager = this;
@@ -71,7 +71,7 @@ public class GameManager : MonoBehaviour
 
         // The instructions stay on screen for 4 seconds before play begins.
         yield return new WaitForSeconds(4f);
-        ingameUIScreen.gameObject.SetActive(true);
+        ingameUIScreen.SetActive(true);
         // start spawning buildings
         Singleton.Instance.buildingManager.StartSpawningBuildings();
 
@@ -111,7 +111,7 @@ public class GameManager : MonoBehaviour
         Singleton.Instance.blockManager.StopDrag();
         Singleton.Instance.buildingManager.StopAllCoroutines();
 
-        gameWonScreen.gameObject.SetActive(true);
+        gameWonScreen.SetActive(true);
     }
 
     /// <summary>
@@ -132,6 +132,6 @@ public class GameManager : MonoBehaviour
         Singleton.Instance.buildingManager.StopAllCoroutines();
 
         yield return new WaitForSeconds(0.7f);
-        gameOverScreen.gameObject.SetActive(true);
+        gameOverScreen.SetActive(true);
     }
 }

@@ -35,7 +35,7 @@ public class Gman : MonoBehaviour
 
         animator.SetBool(isReconstructingKey, true);
         isDragging = true;
-        buildingPulse.transform.position = Singleton.Instance.blockManager.currentBlock.transform.position;        
+        buildingPulse.position = Singleton.Instance.blockManager.currentBlock.transform.position;        
         Singleton.Instance.soundManager.StartLaserSound();
     }
 
@@ -54,10 +54,10 @@ public class Gman : MonoBehaviour
     [ContextMenu("Dragging block")]
     void DraggingBlock()
     {
-        lineRenderer.SetPosition(0, hand.transform.position);
+        lineRenderer.SetPosition(0, hand.position);
         lineRenderer.SetPosition(1, Singleton.Instance.blockManager.currentBlock.transform.position);
 
-        buildingPulse.transform.position = Singleton.Instance.blockManager.currentBlock.transform.position;        
+        buildingPulse.position = Singleton.Instance.blockManager.currentBlock.transform.position;        
     }
 
     public void Initialise()

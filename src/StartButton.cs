@@ -19,6 +19,6 @@ public class StartButton : MonoBehaviour
 
     void ShowIntro()
     {
-        introScreen.gameObject.SetActive(true);
+        introScreen.SetActive(true);
     }
 }
