@@ -50,9 +50,8 @@ public class BlockManager : MonoBehaviour
     {
         for (int each = 0; each < blocks.Count; each++)
         {
-            Collider2D col = blocks[each].collider2D;
             // Uses the stored world position rather than the screen position passed in.
-            if (blocks[each].draggable && col.OverlapPoint(InputManager.mouseWorldPos))
+            if (blocks[each].draggable && blocks[each].collider2D.OverlapPoint(InputManager.mouseWorldPos))
             {
                 StartDrag(blocks[each]);
                 return;

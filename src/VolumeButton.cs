@@ -35,8 +35,7 @@ public class VolumeButton : MonoBehaviour
         }
 
         // The label is picked from the state before the flag flips.
-        var buttonText = hasVolume ? "volume: on" : "volume: off";
-        text.text = buttonText;
+        text.text = hasVolume ? "volume: on" : "volume: off";
 
         hasVolume = !hasVolume;
     }
