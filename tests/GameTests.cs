@@ -9,9 +9,9 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of shared/jobs.md, played through the scenes that example/ builds.
+/// Plays each part of the game through the scenes that example/ builds.
 /// </summary>
-public class JobTests
+public class GameTests
 {
     static void Load(string scene)
     {
